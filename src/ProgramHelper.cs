@@ -29,7 +29,8 @@ namespace MetroProvider
 
             foreach (string szSubkeyName in theKey.GetSubKeyNames())
             {
-                if (szSubkeyName == "BackgroundTransferHost.1") continue;
+                // Key names are compared without case, as the registry does; Mono's keeps them in lower case.
+                if (String.Equals(szSubkeyName, "BackgroundTransferHost.1", StringComparison.OrdinalIgnoreCase)) continue;
 
                 theKey = Registry.CurrentUser.OpenSubKey(@"Software\Classes\ActivatableClasses\Package\" + szMetroPackage + @"\Server\" + szSubkeyName, false);
 
