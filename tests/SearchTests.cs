@@ -56,13 +56,13 @@ namespace MetroProvider.Tests
                 TextBox queryBox = theForm.Controls.OfType<TextBox>().Single();
                 ListView resultList = theForm.Controls.OfType<ListView>().Single();
 
-                queryBox.Text = "zune";
+                queryBox.Text = "test.zune";
                 ListViewItem theItem = Assert.Single(resultList.Items.Cast<ListViewItem>());
                 Assert.Equal("Test ZuneMusic", theItem.Text, ignoreCase: true);
                 Assert.Equal(Path.Combine(m_szIconFolder, "ZuneMusic.ico"), theItem.ImageKey);
                 Assert.Equal("Test.ZuneMusic_abc!App", ((MetroApp)theItem.Tag).Identifier);
 
-                queryBox.Text = "test";
+                queryBox.Text = "test.";
                 Dictionary<string, string> rows = resultList.Items.Cast<ListViewItem>().ToDictionary(item => item.Text.ToUpper(), item => item.ImageKey);
                 Assert.Equal(2, rows.Count);
                 Assert.Equal(Path.Combine(m_szIconFolder, "ZuneMusic.ico"), rows["TEST ZUNEMUSIC"]);
