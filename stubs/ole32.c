@@ -20,7 +20,6 @@ static const GUID CLSID_ApplicationActivationManager = { 0x45ba127d, 0x10a8, 0x4
 static const GUID IID_IUnknown = { 0x00000000, 0x0000, 0x0000, { 0xc0, 0, 0, 0, 0, 0, 0, 0x46 } };
 static const GUID IID_IApplicationActivationManager = { 0x2e941141, 0x7f97, 0x4756, { 0xba, 0x1d, 0x9d, 0xec, 0xde, 0x89, 0x4a, 0x3d } };
 
-static void *const *s_theManager;
 static uint32_t s_refCount;
 
 static HRESULT QueryInterface(void *self, const GUID *riid, void **ppv)
@@ -89,6 +88,7 @@ static HRESULT ActivateForProtocol(void *self, const uint16_t *szAppUserModelId,
 
 /* IUnknown's methods, then IApplicationActivationManager's in the order MetroLauncher declares them. */
 static void *const s_vtable[] = { QueryInterface, AddRef, Release, ActivateApplication, ActivateForFile, ActivateForProtocol };
+static void *const *const s_theManager = s_vtable;
 
 HRESULT CoCreateInstance(const GUID *rclsid, void *outer, uint32_t context, const GUID *riid, void **ppv)
 {
@@ -97,6 +97,5 @@ HRESULT CoCreateInstance(const GUID *rclsid, void *outer, uint32_t context, cons
         *ppv = NULL;
         return REGDB_E_CLASSNOTREG;
     }
-    s_theManager = s_vtable;
-    return QueryInterface(&s_theManager, riid, ppv);
+    return QueryInterface((void *)&s_theManager, riid, ppv);
 }
