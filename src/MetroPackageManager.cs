@@ -58,6 +58,7 @@ namespace MetroProvider
                 theMetroApp.Identifier = ProgramHelper.GetMetroPackageIdentifier(szSubkeyName);
                 metroPackages.Add(theMetroApp);
             }
+            theKey.Close();
         }
     }
 }

@@ -32,6 +32,7 @@ namespace MetroProvider
                 // Key names are compared without case, as the registry does; Mono's keeps them in lower case.
                 if (String.Equals(szSubkeyName, "BackgroundTransferHost.1", StringComparison.OrdinalIgnoreCase)) continue;
 
+                theKey.Close();
                 theKey = Registry.CurrentUser.OpenSubKey(@"Software\Classes\ActivatableClasses\Package\" + szMetroPackage + @"\Server\" + szSubkeyName, false);
 
                 if (theKey == null) return "";
@@ -47,9 +48,11 @@ namespace MetroProvider
                     result = "";
                 }
 
+                theKey.Close();
                 return result;
             }
 
+            theKey.Close();
             return "";
         }
     }

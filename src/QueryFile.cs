@@ -23,7 +23,7 @@ namespace MetroProvider
             {
                 base.FullName = value;
                 m_searchIdentifier = value.ToUpper();
-                // Word starts are taken at spaces, so "Mail Client" gives [0, 0, 5, 0] and a query
+                // Word starts are taken at spaces, so "Mail Client" gives [0, 5, 0] and a query
                 // word can match at 0 or 5.
                 m_spacePositions = SearchHelper.FindCharacterPositions(value, ' ');
             }

@@ -9,7 +9,7 @@ namespace MetroProvider
     {
         public static string URLEncode(string szString)
         {
-            return szString.Replace(" ", "%20");
+            return Uri.EscapeDataString(szString);
         }
 
         /// <summary>
@@ -84,12 +84,12 @@ namespace MetroProvider
         public static List<int> FindCharacterPositions(string szTarget, char theChar)
         {
             List<int> results = new List<int>();
-            int lastPosition = -1;
+            int lastPosition = 0;
 
             results.Add(0);
             do
             {
-                lastPosition = szTarget.IndexOf(theChar, lastPosition + 1) + 1;
+                lastPosition = szTarget.IndexOf(theChar, lastPosition) + 1;
                 results.Add(lastPosition);
             } while (lastPosition > 0);
 

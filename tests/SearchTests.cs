@@ -110,6 +110,7 @@ namespace MetroProvider.Tests
             Assert.Equal(new[] { "Mail Client" }, SearchHelper.QueryByString(theFiles, "zzz mail").Select(file => file.FullName));
             Assert.Empty(SearchHelper.QueryByString(theFiles, "ail"));
             Assert.Empty(SearchHelper.QueryByString(theFiles, null));
+            Assert.Single(SearchHelper.QueryByString(new List<QueryObject> { NewFile("Mail  Client ") }, "client"));
         }
 
         [Fact]
