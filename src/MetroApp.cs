@@ -10,7 +10,7 @@ namespace MetroProvider
     public class MetroApp : QueryObject
     {
         private string m_appName;
-        private string m_appName2;
+        private string m_spacedOutName;
         private string m_identifier;
 
         public void SetSearchIdentifier()
@@ -27,8 +27,8 @@ namespace MetroProvider
         }
         public string SpacedOutName
         {
-            get { return m_appName2; }
-            set { m_appName2 = value; }
+            get { return m_spacedOutName; }
+            set { m_spacedOutName = value; }
         }
         public string ShortName
         {
@@ -45,7 +45,6 @@ namespace MetroProvider
                 // first '_' and ShortName is the second dotted part. Without a '_' only the
                 // caption is set, and ShortName and SpacedOutName stay null.
                 int pos = value.IndexOf('_');
-                int pos2 = 0;
                 if (pos == -1)
                 {
                     m_caption = value;
@@ -55,13 +54,12 @@ namespace MetroProvider
                     m_caption = value.Substring(0, pos);
                     m_appName = m_caption;
 
-                    pos2 = m_caption.IndexOf('.');
-                    if (pos2 > -1)
+                    if (m_caption.IndexOf('.') > -1)
                     {
                         // Only the part between the first and second dots is used; later parts are
                         // dropped.
                         m_appName = m_caption.Split('.')[1];
-                        m_appName2 = SearchHelper.SpaceOutMetroName(m_appName);
+                        m_spacedOutName = SearchHelper.SpaceOutMetroName(m_appName);
                         m_caption = m_caption.Replace(".", " ");
                     }
                 }
