@@ -20,8 +20,8 @@ namespace MetroProvider
         public static List<QueryObject> QueryByString(List<QueryObject> sourceCollection, string szQuery)
         {
             string[] theSearchWords;
-            int[] theSearchWordLengths = new int[0];
-            bool flag;
+            int[] theSearchWordLengths;
+            bool matched;
             int i = 0, j = 0;
             List<QueryObject> result = new List<QueryObject>();
             if (szQuery == null)
@@ -31,13 +31,13 @@ namespace MetroProvider
             // is returned.
             theSearchWords = szUpper.Split(' ');
 
-            Array.Resize(ref theSearchWordLengths, theSearchWords.Length);
+            theSearchWordLengths = new int[theSearchWords.Length];
             for (j = 0; j < theSearchWords.Length; j++)
                 theSearchWordLengths[j] = theSearchWords[j].Length;
 
             foreach (QueryObject obj in sourceCollection)
             {
-                flag = false;
+                matched = false;
                 if (obj.SpacePositions.Count > 0)
                 {
                     for (i = 0; i < obj.SpacePositions.Count; i++)
@@ -47,10 +47,10 @@ namespace MetroProvider
                                 obj.SearchIdentifier.Substring(obj.SpacePositions[i], theSearchWordLengths[j]) == theSearchWords[j])
                             {
                                 result.Add(obj);
-                                flag = true;
+                                matched = true;
                                 break;
                             }
-                        if (flag) break;
+                        if (matched) break;
                     }
                 }
             }
