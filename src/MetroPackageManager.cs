@@ -21,8 +21,7 @@ namespace MetroProvider
         public void QueryByString(string szQuery, Form1 eventNotifier)
         {
             Populate();
-            List<QueryObject> results = new List<QueryObject>();
-            results = SearchHelper.QueryByString(metroPackages, szQuery);
+            List<QueryObject> results = SearchHelper.QueryByString(metroPackages, szQuery);
 
             // The cast only holds because Populate adds nothing but MetroApp objects.
             foreach (MetroApp theApp in results)
