@@ -12,7 +12,7 @@ namespace MetroProvider
         static Mutex mutex;
 
         [DllImport("user32.dll", CharSet = CharSet.Auto)]
-        public static extern int FindWindow(string strClassName, string nptWindowName);
+        public static extern int FindWindow(string strClassName, string strWindowName);
         
         /// <summary>
         /// Without arguments this runs the search window; with "/launch_metro_app &lt;id&gt;" it
@@ -40,7 +40,7 @@ namespace MetroProvider
                 }
             }
             else if (args[0] == "/launch_metro_app")
-                MetroLauncher.LaunchMetroAppById(args[1].ToString());
+                MetroLauncher.LaunchMetroAppById(args[1]);
         }
     }
 }
